@@ -1366,6 +1366,7 @@ namespace MsgViewer
 								obj.State = (int)Node.StateType.NOTPROCESSED;
 								obj.Parent = nodeTree;
 								nodeTree.NodeList.Add(obj);
+								inputList.Add(s);
 								FooterLabelText.StringValue = " ";
 								RefreshTree();
 							}
@@ -1735,6 +1736,14 @@ namespace MsgViewer
 						index = rootDir.LastIndexOf("/", StringComparison.CurrentCulture);
 					}
 
+					if (FindFileInInputList(rootDir))
+					{
+						BeginInvokeOnMainThread(delegate { AddFolderAlert(); });
+						continue;
+					}
+
+					inputList.Add(rootDir);
+
 					string tempDir = "";
 
 					if(index != -1)
@@ -1788,7 +1797,7 @@ namespace MsgViewer
 							}
 
 							/*FIND SUBDIR IN NODE TREE BEGIN*/
-							Node parentNode = nodeTree;
+							Node parentNode = subHeadNode;
 							int parentNodeLevelFound = 0;
 							int ret = FindNode(ref parentNode, rootDir, file, ref parentNodeLevelFound);
 							Node subNode = rootNode;
