@@ -474,12 +474,11 @@ namespace MsgViewer
 												iTotalCounter++;
 											}
 											strHeaderString = strToWrite;
-											// CSV text is written with the chosen encoding. The
-											// line break is appended separately with the default
-											// of AppendAllText, so every record ends in CRLF
-											// whatever the source used.
+											// CSV text and the line break appended after it are
+											// written with the chosen encoding, so every record
+											// ends in CRLF whatever the source used.
 											File.WriteAllText(@strSubDir, @strHeaderString, encoding);
-											File.AppendAllText(@strSubDir, "\r\n");
+											File.AppendAllText(@strSubDir, "\r\n", encoding);
 										}
 										else
 										{
@@ -496,15 +495,15 @@ namespace MsgViewer
 												if (iCheck1 == 1)
 												{
 													File.WriteAllText(@strSubDir, @strHeaderString, encoding);
-													File.AppendAllText(@strSubDir, "\r\n");
+													File.AppendAllText(@strSubDir, "\r\n", encoding);
 													File.AppendAllText(@strSubDir, @strToWrite, encoding);
-													File.AppendAllText(@strSubDir, "\r\n");
+													File.AppendAllText(@strSubDir, "\r\n", encoding);
 													iTotalCounter++;
 												}
 												else
 												{
 													File.WriteAllText(@strSubDir, @strToWrite, encoding);
-													File.AppendAllText(@strSubDir, "\r\n");
+													File.AppendAllText(@strSubDir, "\r\n", encoding);
 													iTotalCounter++;
 												}
 
@@ -513,7 +512,7 @@ namespace MsgViewer
 											else
 											{
 												File.AppendAllText(@strSubDir, @strToWrite, encoding);
-												File.AppendAllText(@strSubDir, "\r\n");
+												File.AppendAllText(@strSubDir, "\r\n", encoding);
 												iTotalCounter++;
 											}
 										}
