@@ -25,6 +25,7 @@ namespace MsgViewer.Tests
 				UseShellExecute = false,
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,
+				RedirectStandardError = true,
 			};
 			info.EnvironmentVariables["HOME"] = Home;
 			info.EnvironmentVariables.Remove("AppleInterfaceStyle");
@@ -33,7 +34,7 @@ namespace MsgViewer.Tests
 				info.EnvironmentVariables["AppleInterfaceStyle"] = appearance;
 			}
 			process = Process.Start(info);
-			process.OutputDataReceived += delegate (object sender, DataReceivedEventArgs e)
+			DataReceivedEventHandler received = delegate (object sender, DataReceivedEventArgs e)
 			{
 				lock (output)
 				{
@@ -41,7 +42,10 @@ namespace MsgViewer.Tests
 					Monitor.PulseAll(output);
 				}
 			};
+			process.OutputDataReceived += received;
+			process.ErrorDataReceived += received;
 			process.BeginOutputReadLine();
+			process.BeginErrorReadLine();
 		}
 
 		public string Desktop
