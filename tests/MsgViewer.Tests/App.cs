@@ -12,10 +12,17 @@ namespace MsgViewer.Tests
 	/// </summary>
 	sealed class App : IDisposable
 	{
+		// Every folder a test makes is under Root, which goes when the tests end.
+		static readonly string Root = Path.Combine(Path.GetTempPath(), "msgviewer-" + Path.GetRandomFileName());
 		public readonly string Home;
 		readonly Process process;
 		readonly StringBuilder output = new StringBuilder();
 		int mark;
+
+		static App()
+		{
+			AppDomain.CurrentDomain.DomainUnload += delegate { Directory.Delete(Root, true); };
+		}
 
 		public App(string home = null, string appearance = null)
 		{
@@ -60,7 +67,7 @@ namespace MsgViewer.Tests
 
 		public static string NewFolder()
 		{
-			string path = Path.Combine(Path.GetTempPath(), "msgviewer-" + Path.GetRandomFileName());
+			string path = Path.Combine(Root, Path.GetRandomFileName());
 			Directory.CreateDirectory(path);
 			return path;
 		}
