@@ -84,7 +84,7 @@ namespace AppKit
 					return;
 				}
 				object item = deferred.Count > 0 ? deferred.Dequeue() : queue.Take();
-				string line = item as string;
+				string line = item is string ? ((string)item).Trim() : null;
 				if (item == EndOfInput)
 				{
 					ended = true;
@@ -93,22 +93,22 @@ namespace AppKit
 				{
 					((Action)item)();
 				}
-				else if (line.Trim() == "close" && close.Hidden)
+				else if (line == "close" && close.Hidden)
 				{
 					Console.WriteLine("The close button is hidden.");
 				}
-				else if (line.Trim() == "close")
+				else if (line == "close")
 				{
 					Close(content, close);
 					return;
 				}
-				else if (line.Trim() == "show")
+				else if (line == "show")
 				{
 					Show(window, close, content);
 				}
-				else if (line.Trim().Length > 0)
+				else if (line.Length > 0)
 				{
-					Command(content, line.Trim());
+					Command(content, line);
 				}
 			}
 		}
