@@ -378,13 +378,12 @@ namespace MsgViewer
 										{
 											strLine = csvReader[i];
 
-											// A field holding a comma is wrapped in quotes so the
-											// rebuilt line keeps the same field count. Fields with
-											// quotes or line breaks inside are written back as
-											// they are.
-											if (strLine.IndexOf(",") != -1)
+											// A field holding a comma, a quote or a line break is
+											// wrapped in quotes, with each quote inside doubled, so
+											// the rebuilt line keeps the same fields.
+											if (strLine.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) != -1)
 											{
-												strLine = '"' + strLine + '"';
+												strLine = '"' + strLine.Replace("\"", "\"\"") + '"';
 											}
 
 											// Stop is only checked between fields and records. The

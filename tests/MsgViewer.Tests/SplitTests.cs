@@ -33,21 +33,21 @@ namespace MsgViewer.Tests
 			string data = App.NewFolder();
 			string a = App.Csv(Path.Combine(data, "a.csv"), 10);
 			string q = Path.Combine(data, "q.csv");
-			File.WriteAllText(q, "id,text\n1,\"hello, world\"\n");
+			File.WriteAllText(q, "id,text\n1,\"hello, world\"\n2,\"say \"\"hi\"\"\"\n3,\"two\nlines\"\n");
 
 			using (App app = new App())
 			{
 				string window = Split(app, "4", a, q);
 
 				Assert.Contains("TabView: Progress", window);
-				Assert.Contains("  " + a + " | 10 | 4 | 3 | Complete\n  " + q + " | 2 | 4 | 1 | Complete\n", window);
-				Assert.Contains("ProgressStatusText: \"2 / 2\"", window);
+				Assert.Contains("  " + a + " | 10 | 4 | 3 | Complete\n  " + q + " | 4 | 4 | 1 | Complete\n", window);
+				Assert.Contains("ProgressStatusText: \"4 / 4\"", window);
 				Assert.Contains("ProgressBar: 100", window);
 				string folder = Path.GetFileName(data);
 				Assert.Equal("id,name\r\n1,name1\r\n2,name2\r\n3,name3\r\n", Piece(app, folder, "a1.csv"));
 				Assert.Equal("4,name4\r\n5,name5\r\n6,name6\r\n7,name7\r\n", Piece(app, folder, "a2.csv"));
 				Assert.Equal("8,name8\r\n9,name9\r\n", Piece(app, folder, "a3.csv"));
-				Assert.Equal("id,text\r\n1,\"hello, world\"\r\n", Piece(app, folder, "q1.csv"));
+				Assert.Equal("id,text\r\n1,\"hello, world\"\r\n2,\"say \"\"hi\"\"\"\r\n3,\"two\nlines\"\r\n", Piece(app, folder, "q1.csv"));
 				Assert.Contains("CSV File : " + a, File.ReadAllText(Path.Combine(app.LogFolder, "SavingLog.txt")));
 			}
 		}
