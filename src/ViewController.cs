@@ -1713,7 +1713,8 @@ namespace MsgViewer
 		/// <summary>
 		/// This runs on a worker thread. It adds one DIR node per chosen folder and rebuilds the
 		/// subfolder chain for every non-empty .csv below it, either from the first missing level
-		/// or from the folder root. Tree refreshes are queued to the main thread.
+		/// or from the folder root. Each row is added on the main thread, and tree refreshes are
+		/// queued to it.
 		/// </summary>
 		public void FillDataForTree(object sender, DoWorkEventArgs e)
 		{
@@ -1772,7 +1773,7 @@ namespace MsgViewer
 
 					rootNode.Parent = nodeTree;
 					rootNode.State = (int)Node.StateType.NOTPROCESSED;
-					nodeTree.NodeList.Add(rootNode);
+					InvokeOnMainThread(delegate { nodeTree.NodeList.Add(rootNode); });
 
 					Node subHeadNode = rootNode;
 
@@ -1827,7 +1828,7 @@ namespace MsgViewer
 
 									subNode.State = (int)Node.StateType.NOTPROCESSED;
 									subNode.Parent = rootNode;
-									rootNode.NodeList.Add(subNode);
+									InvokeOnMainThread(delegate { rootNode.NodeList.Add(subNode); });
 									rootNode = subNode;
 								}
 							}
@@ -1863,7 +1864,7 @@ namespace MsgViewer
 
 									subNode.State = (int)Node.StateType.NOTPROCESSED;
 									subNode.Parent = rootNode;
-									rootNode.NodeList.Add(subNode);
+									InvokeOnMainThread(delegate { rootNode.NodeList.Add(subNode); });
 									rootNode = subNode;
 								}
 							}
@@ -1942,7 +1943,7 @@ namespace MsgViewer
 							}
 							leafFNode.State = (int)Node.StateType.NOTPROCESSED;
 							leafFNode.Parent = rootNode;
-							rootNode.NodeList.Add(leafFNode);
+							InvokeOnMainThread(delegate { rootNode.NodeList.Add(leafFNode); });
 							// The refresh is queued once for each file added, so the tree fills in
 							// while the scan is still running.
 							BeginInvokeOnMainThread(delegate { RefreshTree(); });

@@ -1,6 +1,7 @@
 // A text-mode stand-in for the macOS host (Foundation), with only the members the program calls.
 // It is not Apple's framework: see AppKit.cs and Host.cs for how the window is shown and driven.
 using System;
+using System.Threading;
 
 namespace Foundation
 {
@@ -49,6 +50,16 @@ namespace Foundation
 		public void BeginInvokeOnMainThread(Action action)
 		{
 			AppKit.Host.Post(action);
+		}
+
+		// The same, and the caller waits until the action has run.
+		public void InvokeOnMainThread(Action action)
+		{
+			using (ManualResetEvent done = new ManualResetEvent(false))
+			{
+				AppKit.Host.Post(delegate { action(); done.Set(); });
+				done.WaitOne();
+			}
 		}
 
 		public void Dispose()

@@ -127,17 +127,9 @@ namespace AppKit
 			foreach (PropertyInfo outlet in Outlets(content).OrderBy(outlet => outlet.Name, StringComparer.Ordinal))
 			{
 				NSObject value = (NSObject)outlet.GetValue(content);
-				try
+				if (value != null)
 				{
-					if (value != null)
-					{
-						Console.WriteLine((outlet.Name + ": " + value.Describe()).Replace(": \n", ":\n"));
-					}
-				}
-				catch (Exception)
-				{
-					// A background worker of the program is changing what the view shows.
-					Console.WriteLine(outlet.Name + ": (being changed)");
+					Console.WriteLine((outlet.Name + ": " + value.Describe()).Replace(": \n", ":\n"));
 				}
 			}
 			Console.WriteLine("(end of window)");
