@@ -24,7 +24,7 @@ namespace MsgViewer
 		public List<string> ExportedStatusList = new List<string>();
 		public List<string> ExportedItemName = new List<string>();
 		public List<int> rowCountFin = new List<int>();
-		public List<int> TotMailCountList = new List<int>();
+		public List<int> TotRecordCountList = new List<int>();
 		public List<int> TotRowCountList = new List<int>();
 		public List<int> TotExportedCountList = new List<int>();
 		public List<int> removeList = new List<int>();
@@ -32,13 +32,13 @@ namespace MsgViewer
 		TreeDataSource treeDataSourceObj;
 		int AddFolderFlag;
 		bool downFlag;
-		NSUrl [] nSArrays;
+		NSUrl [] folderUrls;
 		int removeFlag;
 		int deleteFlag;
 		string curSelectedRowName;
 		int iFileCount;
-		int iFileCountForDispaly;
-		int iExportedMailCount;
+		int iFileCountForDisplay;
+		int iExportedFileCount;
 		double ProgressValue;
 		string strConfigBasePath;
 		string CONFIGFILEPATH;
@@ -46,7 +46,7 @@ namespace MsgViewer
 		string strProductType;
 		Tab22TableDataSource Tab22DataSourceObj;
 		bool StopFlag;
-		int iCurMessageCountGlobal;
+		int iCurRecordCountGlobal;
 		int iNoOfRow;
 		bool bHeaderFlag;
 		string strDestPath;
@@ -178,11 +178,11 @@ namespace MsgViewer
 			{
 				// This runs on the main thread through BeginInvokeOnMainThread. It reads the
 				// counters the worker is changing, so the text can lag behind by a record or two.
-				ProgressStatusText.StringValue = iCurMessageCountGlobal.ToString() + " / " + TotMailCountList[iFileCountForDispaly - 1];
+				ProgressStatusText.StringValue = iCurRecordCountGlobal.ToString() + " / " + TotRecordCountList[iFileCountForDisplay - 1];
 
 				// The bar only moves when the file has records, which keeps the infinite step from
 				// a zero count out of the progress bar.
-				if (TotMailCountList[iFileCountForDispaly - 1] > 0)
+				if (TotRecordCountList[iFileCountForDisplay - 1] > 0)
 				{
 					UpdateProgressBar();
 				}
@@ -201,7 +201,7 @@ namespace MsgViewer
 				// ProgressValue is 1 while a file starts, and 100 divided by the row count once
 				// the count is known. Multiplying by the records done gives a percentage from 0 to
 				// 100.
-				ProgressBar.DoubleValue = (ProgressValue * iCurMessageCountGlobal);
+				ProgressBar.DoubleValue = (ProgressValue * iCurRecordCountGlobal);
 			}
 			catch (Exception Ex)
 			{
@@ -214,7 +214,7 @@ namespace MsgViewer
 		/// rows under strDestPath, using the lists filled by GetSelectedItems and the settings read
 		/// in SplitCSV.
 		/// </summary>
-		private void bkThreadSavingMbox(object sender, DoWorkEventArgs eArgs)
+		private void bkThreadSplittingCsv(object sender, DoWorkEventArgs eArgs)
 		{
 			try
 			{
@@ -235,13 +235,13 @@ namespace MsgViewer
 			try
 			{
 				iFileCount = 0;
-				iFileCountForDispaly = 0;
-				TotMailCountList.Clear();
+				iFileCountForDisplay = 0;
+				TotRecordCountList.Clear();
 				TotExportedCountList.Clear();
 				ExportedStatusList.Clear();
-				iExportedMailCount = 0;
+				iExportedFileCount = 0;
 				ProgressValue = 0;
-				iExportedMailCount = 0;
+				iExportedFileCount = 0;
 				StopFlag = false;
 			}
 			catch (Exception Ex)
@@ -256,7 +256,7 @@ namespace MsgViewer
 
 			try
 			{
-				foreach (string sz in inputListFin)
+				foreach (string strCsvFilePath in inputListFin)
 				{
 					try
 					{
@@ -268,17 +268,17 @@ namespace MsgViewer
 						string strSubDir = string.Empty;
 
 						ProgressValue = 1;
-						iCurMessageCountGlobal = 0;
+						iCurRecordCountGlobal = 0;
 
 						BeginInvokeOnMainThread(delegate { UpdateProgressBar(); });
 
-						string msgFileName = "";
+						string csvFileName = "";
 						string fileRoot = "";
 
 						try
 						{
 							fileRoot = inputListFinRoot[iFileCount];
-							msgFileName = inputListFinFile[iFileCount];
+							csvFileName = inputListFinFile[iFileCount];
 						}
 						catch (Exception Ex)
 						{
@@ -288,7 +288,7 @@ namespace MsgViewer
 							// advance so that the root, file and row-count lists stay matched with
 							// inputListFin.
 							iFileCount++;
-							iFileCountForDispaly++; continue;
+							iFileCountForDisplay++; continue;
 						}
 
 						int fileCntr;
@@ -305,20 +305,20 @@ namespace MsgViewer
 							string str = string.Format("{0} exception caught", Ex);
 							Log.WriteErrorLog(" " + str + " in VC.Thread04");
 							iFileCount++;
-							iFileCountForDispaly++;
+							iFileCountForDisplay++;
 							continue;
 						}
 
 						try
 						{
 							// This is incremented before the lists are filled, so
-							// UpdateExtractionCount reads index iFileCountForDispaly - 1 as the
+							// UpdateExtractionCount reads index iFileCountForDisplay - 1 as the
 							// current file.
-							iFileCountForDispaly++;
+							iFileCountForDisplay++;
 							// Insert at iFileCount keeps these lists index-aligned with
 							// inputListFin. UpdateExportStatus shows row i only when every list
 							// already has an entry at i.
-							TotMailCountList.Insert(iFileCount, rowCountFin[iFileCount]);
+							TotRecordCountList.Insert(iFileCount, rowCountFin[iFileCount]);
 							TotRowCountList.Insert(iFileCount, rowCountFin[iFileCount]);
 							ExportedStatusList.Insert(iFileCount, "InProgress");
 							TotExportedCountList.Insert(iFileCount, 0);
@@ -330,7 +330,7 @@ namespace MsgViewer
 						}
 						catch (Exception Ex)
 						{
-							// On this path iFileCountForDispaly was already incremented above, so
+							// On this path iFileCountForDisplay was already incremented above, so
 							// only iFileCount advances.
 							string str = string.Format("{0} exception caught", Ex);
 							Log.WriteErrorLog(" " + str + " in VC.Thread05");
@@ -340,7 +340,7 @@ namespace MsgViewer
 
 						fileCntr = 1;
 
-						subDir = subDir + "/" + msgFileName;
+						subDir = subDir + "/" + csvFileName;
 						strSubDir = subDir + fileCntr + ".csv";
 
 						int iSubCounter = 1;
@@ -354,7 +354,7 @@ namespace MsgViewer
 
 						try
 						{
-							using (StreamReader sr = new StreamReader(sz, encoding))
+							using (StreamReader sr = new StreamReader(strCsvFilePath, encoding))
 							{
 								CsvReader csvReader = new CsvReader(sr, ",");
 								string strLine;
@@ -364,8 +364,8 @@ namespace MsgViewer
 
 								// The count of pieces starts at 1 even before any record is read.
 								// So a file that cannot be opened still shows one piece.
-								iExportedMailCount = 1;
-								TotExportedCountList[iFileCount] = iExportedMailCount;
+								iExportedFileCount = 1;
+								TotExportedCountList[iFileCount] = iExportedFileCount;
 
 								while (csvReader.Read())
 								{
@@ -518,7 +518,7 @@ namespace MsgViewer
 
 										iTempCounter++;
 
-										iCurMessageCountGlobal++;
+										iCurRecordCountGlobal++;
 										BeginInvokeOnMainThread(delegate { UpdateExtractionCount(); });
 
 										// A new piece starts when iTotalCounter reaches a multiple
@@ -534,9 +534,9 @@ namespace MsgViewer
 											fileCntr++;
 											strSubDir = subDir + fileCntr + ".csv";
 											bNewFile = true;
-											iExportedMailCount++;
+											iExportedFileCount++;
 											iTotalCounter = 0;
-											TotExportedCountList[iFileCount] = iExportedMailCount;
+											TotExportedCountList[iFileCount] = iExportedFileCount;
 											BeginInvokeOnMainThread(delegate { UpdateExportStatus(); });
 
 										}
@@ -572,9 +572,9 @@ namespace MsgViewer
 
 						BeginInvokeOnMainThread(delegate { UpdateExportStatus(); });
 
-						Log.WriteLog("CSV File : " + sz);
+						Log.WriteLog("CSV File : " + strCsvFilePath);
 						Log.WriteLog("No of rows in CSV file : " + rowCountFin[iFileCount]);
-						Log.WriteLog("Total Splt Files : " + iExportedMailCount);
+						Log.WriteLog("Total Splt Files : " + iExportedFileCount);
 						Log.WriteLog("Rows Per Splt File : " + iNoOfRow);
 						Log.WriteLog("\n");
 						Log.WriteLog("----------------------------------------------");
@@ -1001,12 +1001,12 @@ namespace MsgViewer
 				// destination folder below is opened with either button.
 				if (result == 1000)
 				{
-					string tempDestPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-					tempDestPath = tempDestPath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
+					string logFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+					logFilePath = logFilePath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
 
 					try
 					{
-						Process.Start(tempDestPath);
+						Process.Start(logFilePath);
 					}
 					catch (Exception Ex)
 					{
@@ -1070,12 +1070,12 @@ namespace MsgViewer
 
 				if (result == 1000)
 				{
-					string tempDestPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-					tempDestPath = tempDestPath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
+					string logFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+					logFilePath = logFilePath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
 
 					try
 					{
-						Process.Start(tempDestPath);
+						Process.Start(logFilePath);
 					}
 					catch (Exception Ex)
 					{
@@ -1289,10 +1289,10 @@ namespace MsgViewer
 						string s = url.Path;
 
 						FileInfo fi = new FileInfo(s);
-						string oleFileName = fi.Name;
+						string csvFileName = fi.Name;
 						// This accepts any name that contains "csv" anywhere, in any case. The
 						// four characters cut below assume the name ends in ".csv".
-						int indexGeneric = oleFileName.IndexOf("csv", StringComparison.CurrentCultureIgnoreCase);
+						int indexGeneric = csvFileName.IndexOf("csv", StringComparison.CurrentCultureIgnoreCase);
 
 						if (indexGeneric != -1)
 						{
@@ -1326,9 +1326,9 @@ namespace MsgViewer
 								parentFolder = fi.DirectoryName.Substring(index + 1);
 							}
 
-							oleFileName = oleFileName.Substring(0, oleFileName.Length - 4);
+							csvFileName = csvFileName.Substring(0, csvFileName.Length - 4);
 
-							int noOfMailCnt = 0;
+							int noOfRowCnt = 0;
 
 							try
 							{
@@ -1340,7 +1340,7 @@ namespace MsgViewer
 									CsvReader csvReader = new CsvReader(sr, @",");
 									while(csvReader.Read())
 									{
-										noOfMailCnt++;
+										noOfRowCnt++;
 									}
 
 
@@ -1354,7 +1354,7 @@ namespace MsgViewer
 
 							// A node built here has the file's parent folder name as its root, so
 							// its pieces go into a subfolder of that name.
-							Node obj = new Node(s + " (" + noOfMailCnt + ")", s, parentFolder, oleFileName, (int)Node.StateType.PROCESSED, (int)Node.FormatType.CSV, noOfMailCnt);
+							Node obj = new Node(s + " (" + noOfRowCnt + ")", s, parentFolder, csvFileName, (int)Node.StateType.PROCESSED, (int)Node.FormatType.CSV, noOfRowCnt);
 							if (obj == null)
 							{
 								Log.WriteErrorLog("obj is Null in VC.AF04");
@@ -1469,7 +1469,7 @@ namespace MsgViewer
 
 		/// <summary>
 		/// Folder scanning runs in FillDataForTree on a worker. This method only collects the
-		/// chosen URLs in nSArrays and returns.
+		/// chosen URLs in folderUrls and returns.
 		/// </summary>
 		public void AddFolder(NSObject sender)
 		{
@@ -1512,9 +1512,9 @@ namespace MsgViewer
 
 
 
-					nSArrays = dlg.Urls;
+					folderUrls = dlg.Urls;
 
-					if (nSArrays.Length == 0)
+					if (folderUrls.Length == 0)
 					{
 						Log.WriteErrorLog("dlg.Urls size is 0 in VC.AFOL02");
 						NSAlert alert = new NSAlert()
@@ -1720,7 +1720,7 @@ namespace MsgViewer
 		{
 			try
 			{
-				foreach (NSUrl url in nSArrays)
+				foreach (NSUrl url in folderUrls)
 				{
 					string rootDir = url.Path;
 
@@ -1888,7 +1888,7 @@ namespace MsgViewer
 							// folder. Example: chosen /a/b and file /a/b/c/x.csv give tempDir /a
 							// and "b/c".
 							parentFolder = parentFolder.Substring(tempDir.Length + 1);
-							int noOfMailCnt = 0;
+							int noOfRowCnt = 0;
 
 
 
@@ -1900,7 +1900,7 @@ namespace MsgViewer
 
 									while (csvReader.Read())
 									{
-										noOfMailCnt++;
+										noOfRowCnt++;
 									}
 								}
 							}
@@ -1910,21 +1910,21 @@ namespace MsgViewer
 								Log.WriteErrorLog(" " + str + " in VC.FDFT0401");
 							}
 
-							string strFati;
+							string strNodeName;
 
 							// A file with no readable records is shown without a count.
-							if (noOfMailCnt == 0)
+							if (noOfRowCnt == 0)
 							{
-								strFati = subFileInfo.Name + "";
+								strNodeName = subFileInfo.Name + "";
 							}
 							else
 							{
-								strFati = subFileInfo.Name + " (" + noOfMailCnt + ")";
+								strNodeName = subFileInfo.Name + " (" + noOfRowCnt + ")";
 							}
 
-							Node leafFNode = new Node(strFati, file, parentFolder, fileName, (int)Node.StateType.PROCESSED, (int)Node.FormatType.CSV, noOfMailCnt);
+							Node leafNode = new Node(strNodeName, file, parentFolder, fileName, (int)Node.StateType.PROCESSED, (int)Node.FormatType.CSV, noOfRowCnt);
 
-							if (leafFNode == null)
+							if (leafNode == null)
 							{
 								new NSAlert()
 								{
@@ -1941,9 +1941,9 @@ namespace MsgViewer
 								return;
 
 							}
-							leafFNode.State = (int)Node.StateType.NOTPROCESSED;
-							leafFNode.Parent = rootNode;
-							InvokeOnMainThread(delegate { rootNode.NodeList.Add(leafFNode); });
+							leafNode.State = (int)Node.StateType.NOTPROCESSED;
+							leafNode.Parent = rootNode;
+							InvokeOnMainThread(delegate { rootNode.NodeList.Add(leafNode); });
 							// The refresh is queued once for each file added, so the tree fills in
 							// while the scan is still running.
 							BeginInvokeOnMainThread(delegate { RefreshTree(); });
@@ -2297,11 +2297,11 @@ namespace MsgViewer
 				Tab22DataSourceObj.Tab22TableList.Clear();
 
 
-				for (int i = 0; i < iFileCountForDispaly; i++)
+				for (int i = 0; i < iFileCountForDisplay; i++)
 				{
-					if (inputListFin.Count >= i + 1 && TotMailCountList.Count >= i + 1 && TotExportedCountList.Count >= i + 1 && ExportedStatusList.Count >= i + 1)
+					if (inputListFin.Count >= i + 1 && TotRecordCountList.Count >= i + 1 && TotExportedCountList.Count >= i + 1 && ExportedStatusList.Count >= i + 1)
 					{
-						Tab22DataSourceObj.Tab22TableList.Add(new Tab22Table(inputListFin[i], TotMailCountList[i].ToString(), iNoOfRow.ToString(), TotExportedCountList[i].ToString(), ExportedStatusList[i]));
+						Tab22DataSourceObj.Tab22TableList.Add(new Tab22Table(inputListFin[i], TotRecordCountList[i].ToString(), iNoOfRow.ToString(), TotExportedCountList[i].ToString(), ExportedStatusList[i]));
 					}
 				}
 
@@ -2311,7 +2311,7 @@ namespace MsgViewer
 
 
 				// Scrolling keeps the file now being processed in view.
-				Tab22Table.ScrollRowToVisible(iFileCountForDispaly - 1);
+				Tab22Table.ScrollRowToVisible(iFileCountForDisplay - 1);
 			}
 			catch (Exception Ex)
 			{
@@ -2483,7 +2483,7 @@ namespace MsgViewer
 			// The split runs off the main thread. Every UI update from the worker goes through
 			// BeginInvokeOnMainThread, and this method returns at once.
 			BackgroundWorker bw = new BackgroundWorker();
-			bw.DoWork += new DoWorkEventHandler(bkThreadSavingMbox);
+			bw.DoWork += new DoWorkEventHandler(bkThreadSplittingCsv);
 			bw.RunWorkerAsync();
 		}
 
@@ -2552,9 +2552,9 @@ namespace MsgViewer
 		{
 			try
 			{
-				string tempDestPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-				tempDestPath = tempDestPath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
-				Process.Start(tempDestPath);
+				string logFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+				logFilePath = logFilePath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
+				Process.Start(logFilePath);
 			}
 			catch (Exception Ex)
 			{
