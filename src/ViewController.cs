@@ -137,8 +137,7 @@ namespace MsgViewer
 
 			try
 			{
-				NSTabViewItem tvitem = this.TabView.Item(0);
-				TabView.Select(tvitem);
+				TabView.Select(TabView.Item(0));
 			}
 			catch (Exception Ex)
 			{
@@ -201,7 +200,7 @@ namespace MsgViewer
 				// ProgressValue is 1 while a file starts, and 100 divided by the row count once
 				// the count is known. Multiplying by the records done gives a percentage from 0 to
 				// 100.
-				ProgressBar.DoubleValue = (ProgressValue * iCurRecordCountGlobal);
+				ProgressBar.DoubleValue = ProgressValue * iCurRecordCountGlobal;
 			}
 			catch (Exception Ex)
 			{
@@ -325,7 +324,7 @@ namespace MsgViewer
 							// The progress step per record is 100 divided by the record count.
 							// Example: 400 records gives 0.25 per record. Zero records gives
 							// infinity in double arithmetic rather than an exception.
-							ProgressValue = ((100.00 * 1) / (rowCountFin[iFileCount]));
+							ProgressValue = 100.00 / rowCountFin[iFileCount];
 							BeginInvokeOnMainThread(delegate { UpdateExportStatus(); });
 						}
 						catch (Exception Ex)
@@ -344,7 +343,7 @@ namespace MsgViewer
 						strSubDir = subDir + fileCntr + ".csv";
 
 						int iSubCounter = 1;
-						while (File.Exists(@strSubDir))
+						while (File.Exists(strSubDir))
 						{
 							strSubDir = subDir + "__" + iSubCounter + ".csv";
 							iSubCounter++;
@@ -417,7 +416,7 @@ namespace MsgViewer
 												}
 												else
 												{
-													strToWrite = strToWrite + "," + "";
+													strToWrite = strToWrite + ",";
 												}
 											}
 											else
@@ -476,8 +475,8 @@ namespace MsgViewer
 											// CSV text and the line break appended after it are
 											// written with the chosen encoding, so every record
 											// ends in CRLF whatever the source used.
-											File.WriteAllText(@strSubDir, @strHeaderString, encoding);
-											File.AppendAllText(@strSubDir, "\r\n", encoding);
+											File.WriteAllText(strSubDir, strHeaderString, encoding);
+											File.AppendAllText(strSubDir, "\r\n", encoding);
 										}
 										else
 										{
@@ -493,16 +492,16 @@ namespace MsgViewer
 												// header.
 												if (iCheck1 == 1)
 												{
-													File.WriteAllText(@strSubDir, @strHeaderString, encoding);
-													File.AppendAllText(@strSubDir, "\r\n", encoding);
-													File.AppendAllText(@strSubDir, @strToWrite, encoding);
-													File.AppendAllText(@strSubDir, "\r\n", encoding);
+													File.WriteAllText(strSubDir, strHeaderString, encoding);
+													File.AppendAllText(strSubDir, "\r\n", encoding);
+													File.AppendAllText(strSubDir, strToWrite, encoding);
+													File.AppendAllText(strSubDir, "\r\n", encoding);
 													iTotalCounter++;
 												}
 												else
 												{
-													File.WriteAllText(@strSubDir, @strToWrite, encoding);
-													File.AppendAllText(@strSubDir, "\r\n", encoding);
+													File.WriteAllText(strSubDir, strToWrite, encoding);
+													File.AppendAllText(strSubDir, "\r\n", encoding);
 													iTotalCounter++;
 												}
 
@@ -510,8 +509,8 @@ namespace MsgViewer
 											}
 											else
 											{
-												File.AppendAllText(@strSubDir, @strToWrite, encoding);
-												File.AppendAllText(@strSubDir, "\r\n", encoding);
+												File.AppendAllText(strSubDir, strToWrite, encoding);
+												File.AppendAllText(strSubDir, "\r\n", encoding);
 												iTotalCounter++;
 											}
 										}
@@ -625,8 +624,7 @@ namespace MsgViewer
 				// nothing in the app runs after that.
 				if (this.View.Window.StandardWindowButton(NSWindowButton.CloseButton).State == NSCellStateValue.On)
 				{
-					Process p = Process.GetCurrentProcess();
-					p.Kill();
+					Process.GetCurrentProcess().Kill();
 				}
 
 				// This marks that the view went away, so the next ViewWillAppear skips its
@@ -804,7 +802,7 @@ namespace MsgViewer
 				// destination, encoding list and check boxes keep the user's choices.
 				if (downFlag) { downFlag = false; return; }
 
-				strConfigBasePath = (Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
+				strConfigBasePath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 				CONFIGFILEPATH = strConfigBasePath + "/" + Constants.PRODUCTNAMEDIR;
 				CONFIGFILENAMEWITHPATH = CONFIGFILEPATH + "/" + Constants.CONFIGFILE;
 
@@ -829,8 +827,7 @@ namespace MsgViewer
 
 			try
 			{
-				NSTabViewItem tvitem = this.TabView.Item(0);
-				TabView.Select(tvitem);
+				TabView.Select(TabView.Item(0));
 			}
 			catch (Exception Ex)
 			{
@@ -1692,14 +1689,9 @@ namespace MsgViewer
 		{
 			try
 			{
-				string[] subDir;
+				var value = file.Remove(0, root.Length + 1);
 
-				int rootLen = root.Length;
-
-				var value = file.Remove(0, rootLen + 1);
-
-				subDir = value.Split('/');
-				return subDir;
+				return value.Split('/');
 
 			}
 			catch (Exception Ex)
@@ -1747,7 +1739,6 @@ namespace MsgViewer
 
 					if(index != -1)
 					{
-						string data = rootDir.Substring(index + 1);
 						tempDir = rootDir.Substring(0, index);
 					}
 					IEnumerable<string> files = System.IO.Directory.EnumerateFiles(rootDir, "*.csv", System.IO.SearchOption.AllDirectories);
@@ -1870,12 +1861,10 @@ namespace MsgViewer
 							}
 							/*FIND SUBDIR IN NODE TREE END*/
 
-							FileInfo subFileInfo = new FileInfo(file);
-
-							string fileName = subFileInfo.Name;
+							string fileName = fi.Name;
 							fileName = fileName.Substring(0, fileName.Length - 4);
 
-							string parentFolder = subFileInfo.DirectoryName;
+							string parentFolder = fi.DirectoryName;
 							index = parentFolder.LastIndexOf("/", StringComparison.CurrentCulture);
 							len = parentFolder.Length;
 
@@ -1915,11 +1904,11 @@ namespace MsgViewer
 							// A file with no readable records is shown without a count.
 							if (noOfRowCnt == 0)
 							{
-								strNodeName = subFileInfo.Name + "";
+								strNodeName = fi.Name;
 							}
 							else
 							{
-								strNodeName = subFileInfo.Name + " (" + noOfRowCnt + ")";
+								strNodeName = fi.Name + " (" + noOfRowCnt + ")";
 							}
 
 							Node leafNode = new Node(strNodeName, file, parentFolder, fileName, (int)Node.StateType.PROCESSED, (int)Node.FormatType.CSV, noOfRowCnt);
@@ -2359,8 +2348,7 @@ namespace MsgViewer
 						MessageText = "Details Missing",
 					}.RunModal();
 
-					NSTabViewItem tvitem = this.TabView.Item(0);
-					TabView.Select(tvitem);
+					TabView.Select(TabView.Item(0));
 					return;
 				}
 			}
@@ -2440,8 +2428,7 @@ namespace MsgViewer
 
 			try
 			{
-				NSTabViewItem tvitem = this.TabView.Item(1);
-				TabView.Select(tvitem);
+				TabView.Select(TabView.Item(1));
 			}
 			catch (Exception Ex)
 			{
@@ -2498,9 +2485,7 @@ namespace MsgViewer
 
 				if (openPanel.RunModal() == (int)NSModalResponse.OK)
 				{
-					var url = openPanel.Url;
-					var path = url.Path;
-					DestPath.StringValue = path;
+					DestPath.StringValue = openPanel.Url.Path;
 				}
 			}
 			catch (Exception Ex)
