@@ -121,7 +121,7 @@ namespace MsgViewer
 		{
 			try
 			{
-				nodeTree = new Node("Desktop", "DesktopRoot", "", "", 0, (int)Node.FormatType.DIR, 0);
+				nodeTree = new Node("Desktop", "DesktopRoot", "", "", (int)Node.StateType.NOTPROCESSED, (int)Node.FormatType.DIR, 0);
 				nodeTree.Parent = null;
 				nodeTree.State = (int)Node.StateType.NOTPROCESSED;
 				deleteFlag = 0;
@@ -994,9 +994,9 @@ namespace MsgViewer
 					alert1.RunModal();
 				}
 
-				// 1000 is the first button ("Ok"). Only then is the saving log opened. The
+				// Only the first button ("Ok") opens the saving log. The
 				// destination folder below is opened with either button.
-				if (result == 1000)
+				if (result == (int)NSAlertButtonReturn.First)
 				{
 					string logFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 					logFilePath = logFilePath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
@@ -1065,7 +1065,7 @@ namespace MsgViewer
 					alert1.RunModal();
 				}
 
-				if (result == 1000)
+				if (result == (int)NSAlertButtonReturn.First)
 				{
 					string logFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 					logFilePath = logFilePath + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
@@ -2093,8 +2093,7 @@ namespace MsgViewer
 					alert.AddButton("Yes");
 					alert.AddButton("No");
 
-					// 1001 is the second button ("No").
-					if (alert.RunModal() == 1001)
+					if (alert.RunModal() == (int)NSAlertButtonReturn.Second)
 						return;
 				}
 
@@ -2563,7 +2562,7 @@ namespace MsgViewer
 				alert.AddButton("Ok");
 				alert.AddButton("Cancel");
 
-				if (alert.RunModal() == 1000)
+				if (alert.RunModal() == (int)NSAlertButtonReturn.First)
 				{
 					// This only sets the flag. The worker stops at its next check, and
 					// OnExportComplete then reports the run as aborted.

@@ -40,6 +40,12 @@ namespace AppKit
 		StatusAvailable,
 	}
 
+	public enum NSAlertButtonReturn
+	{
+		First = 1000,
+		Second = 1001,
+	}
+
 	public enum NSModalResponse
 	{
 		Cancel = 0,
@@ -560,7 +566,7 @@ namespace AppKit
 				choice = 1;
 			}
 			Console.WriteLine("  -> " + buttons[choice - 1]);
-			return 999 + choice;
+			return (int)NSAlertButtonReturn.First + choice - 1;
 		}
 	}
 
