@@ -264,7 +264,7 @@ namespace MsgViewer
 						if (StopFlag) { break; }
 
 						string subDir = string.Empty;
-						string strSubDir = string.Empty;
+						string strSplitFilePath = string.Empty;
 
 						ProgressValue = 1;
 						iCurRecordCountGlobal = 0;
@@ -340,12 +340,12 @@ namespace MsgViewer
 						fileCntr = 1;
 
 						subDir = subDir + "/" + csvFileName;
-						strSubDir = subDir + fileCntr + ".csv";
+						strSplitFilePath = subDir + fileCntr + ".csv";
 
 						int iSubCounter = 1;
-						while (File.Exists(strSubDir))
+						while (File.Exists(strSplitFilePath))
 						{
-							strSubDir = subDir + "__" + iSubCounter + ".csv";
+							strSplitFilePath = subDir + "__" + iSubCounter + ".csv";
 							iSubCounter++;
 						}
 
@@ -356,9 +356,9 @@ namespace MsgViewer
 							using (StreamReader sr = new StreamReader(strCsvFilePath, encoding))
 							{
 								CsvReader csvReader = new CsvReader(sr, ",");
-								string strLine;
+								string strField;
 								int iTempCounter = 0;
-								int iTotalCounter = 0;
+								int iRowsInSplitFile = 0;
 								string strHeaderString = "";
 
 								// The count of pieces starts at 1 even before any record is read.
@@ -375,14 +375,14 @@ namespace MsgViewer
 										/* SINGLE RECORD LOGIC START*/
 										for (int i = 0; i < csvReader.FieldsCount; i++)
 										{
-											strLine = csvReader[i];
+											strField = csvReader[i];
 
 											// A field holding a comma, a quote or a line break is
 											// wrapped in quotes, with each quote inside doubled, so
 											// the rebuilt line keeps the same fields.
-											if (strLine.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) != -1)
+											if (strField.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) != -1)
 											{
-												strLine = '"' + strLine.Replace("\"", "\"\"") + '"';
+												strField = '"' + strField.Replace("\"", "\"\"") + '"';
 											}
 
 											// Stop is only checked between fields and records. The
@@ -408,7 +408,7 @@ namespace MsgViewer
 											// An empty field still adds its separating comma, so
 											// empty columns keep their position in the output
 											// line.
-											if (strLine.Length <= 0 || strLine == null)
+											if (strField.Length <= 0 || strField == null)
 											{
 												if (i == 0)
 												{
@@ -423,24 +423,24 @@ namespace MsgViewer
 											{
 												if (i == 0)
 												{
-													if (strLine[0] == '\u0022' && strLine[strLine.Length - 1] == '\u0022')
+													if (strField[0] == '\u0022' && strField[strField.Length - 1] == '\u0022')
 													{
-														strToWrite = strLine;
+														strToWrite = strField;
 													}
 													else
 													{
-														strToWrite = strLine;
+														strToWrite = strField;
 													}
 												}
 												else
 												{
-													if (strLine[0] == '\u0022' && strLine[strLine.Length - 1] == '\u0022')
+													if (strField[0] == '\u0022' && strField[strField.Length - 1] == '\u0022')
 													{
-														strToWrite = strToWrite + "," + strLine;
+														strToWrite = strToWrite + "," + strField;
 													}
 													else
 													{
-														strToWrite = strToWrite + "," + strLine;
+														strToWrite = strToWrite + "," + strField;
 													}
 												}
 											}
@@ -469,14 +469,14 @@ namespace MsgViewer
 										{
 											if (iCheck1 != 1)
 											{
-												iTotalCounter++;
+												iRowsInSplitFile++;
 											}
 											strHeaderString = strToWrite;
 											// CSV text and the line break appended after it are
 											// written with the chosen encoding, so every record
 											// ends in CRLF whatever the source used.
-											File.WriteAllText(strSubDir, strHeaderString, encoding);
-											File.AppendAllText(strSubDir, "\r\n", encoding);
+											File.WriteAllText(strSplitFilePath, strHeaderString, encoding);
+											File.AppendAllText(strSplitFilePath, "\r\n", encoding);
 										}
 										else
 										{
@@ -492,26 +492,26 @@ namespace MsgViewer
 												// header.
 												if (iCheck1 == 1)
 												{
-													File.WriteAllText(strSubDir, strHeaderString, encoding);
-													File.AppendAllText(strSubDir, "\r\n", encoding);
-													File.AppendAllText(strSubDir, strToWrite, encoding);
-													File.AppendAllText(strSubDir, "\r\n", encoding);
-													iTotalCounter++;
+													File.WriteAllText(strSplitFilePath, strHeaderString, encoding);
+													File.AppendAllText(strSplitFilePath, "\r\n", encoding);
+													File.AppendAllText(strSplitFilePath, strToWrite, encoding);
+													File.AppendAllText(strSplitFilePath, "\r\n", encoding);
+													iRowsInSplitFile++;
 												}
 												else
 												{
-													File.WriteAllText(strSubDir, strToWrite, encoding);
-													File.AppendAllText(strSubDir, "\r\n", encoding);
-													iTotalCounter++;
+													File.WriteAllText(strSplitFilePath, strToWrite, encoding);
+													File.AppendAllText(strSplitFilePath, "\r\n", encoding);
+													iRowsInSplitFile++;
 												}
 
 												bNewFile = false;
 											}
 											else
 											{
-												File.AppendAllText(strSubDir, strToWrite, encoding);
-												File.AppendAllText(strSubDir, "\r\n", encoding);
-												iTotalCounter++;
+												File.AppendAllText(strSplitFilePath, strToWrite, encoding);
+												File.AppendAllText(strSplitFilePath, "\r\n", encoding);
+												iRowsInSplitFile++;
 											}
 										}
 
@@ -520,7 +520,7 @@ namespace MsgViewer
 										iCurRecordCountGlobal++;
 										BeginInvokeOnMainThread(delegate { UpdateExtractionCount(); });
 
-										// A new piece starts when iTotalCounter reaches a multiple
+										// A new piece starts when iRowsInSplitFile reaches a multiple
 										// of iNoOfRow and at least one more record remains. The
 										// iTempCounter < rowCountFin check keeps the last piece
 										// from being counted when nothing is left to write into
@@ -528,13 +528,13 @@ namespace MsgViewer
 										// and the header repeated: the first piece holds the
 										// header plus 4 rows, the second the header plus 4 rows,
 										// and the third the header plus 1 row.
-										if (iTotalCounter != 0 && iTotalCounter % iNoOfRow == 0 && iTempCounter < rowCountFin[iFileCount])
+										if (iRowsInSplitFile != 0 && iRowsInSplitFile % iNoOfRow == 0 && iTempCounter < rowCountFin[iFileCount])
 										{
 											fileCntr++;
-											strSubDir = subDir + fileCntr + ".csv";
+											strSplitFilePath = subDir + fileCntr + ".csv";
 											bNewFile = true;
 											iExportedFileCount++;
-											iTotalCounter = 0;
+											iRowsInSplitFile = 0;
 											TotExportedCountList[iFileCount] = iExportedFileCount;
 											BeginInvokeOnMainThread(delegate { UpdateExportStatus(); });
 
@@ -2410,7 +2410,7 @@ namespace MsgViewer
 				Log.WriteErrorLog(" " + str + " in GSS004");
 			}
 
-			// iNoOfRow must be at least 1 from here on, because the worker takes iTotalCounter %
+			// iNoOfRow must be at least 1 from here on, because the worker takes iRowsInSplitFile %
 			// iNoOfRow and a zero divisor would throw on every record.
 			if (iWrongInput == 1 || iNoOfRow <= 0)
 			{
