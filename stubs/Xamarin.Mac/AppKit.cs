@@ -561,7 +561,7 @@ namespace AppKit
 			Console.WriteLine("  " + string.Join("  ", buttons.Select((title, i) => "[" + (i + 1) + "] " + title)));
 			string answer = Host.NextLine();
 			int choice;
-			if (answer == null || !int.TryParse(answer.Trim(), out choice) || choice < 1 || choice > buttons.Count)
+			if (answer == null || !int.TryParse(answer, out choice) || choice < 1 || choice > buttons.Count)
 			{
 				choice = 1;
 			}
@@ -610,7 +610,7 @@ namespace AppKit
 			string line;
 			while (!string.IsNullOrWhiteSpace(line = Host.NextLine()))
 			{
-				string path = Path.GetFullPath(line.Trim());
+				string path = Path.GetFullPath(line);
 				path = path.Length > 1 ? path.TrimEnd('/') : path;
 				if (!CanChoose(path))
 				{

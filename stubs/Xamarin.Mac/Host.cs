@@ -61,7 +61,7 @@ namespace AppKit
 				string line;
 				while ((line = Console.In.ReadLine()) != null)
 				{
-					queue.Add(line);
+					queue.Add(line.Trim());
 				}
 				queue.Add(EndOfInput);
 			});
@@ -84,7 +84,7 @@ namespace AppKit
 					return;
 				}
 				object item = deferred.Count > 0 ? deferred.Dequeue() : queue.Take();
-				string line = item is string ? ((string)item).Trim() : null;
+				string line = item as string;
 				if (item == EndOfInput)
 				{
 					ended = true;
