@@ -21,10 +21,15 @@ namespace MsgViewer.Tests
 			return app.Show();
 		}
 
+		// The run's timestamped folder, the only one on the Desktop beside the logs.
+		static string Run(App app)
+		{
+			return Directory.GetDirectories(app.Desktop).Single(path => !path.EndsWith("TalsaTix"));
+		}
+
 		static string Piece(App app, string folder, string name)
 		{
-			string run = Directory.GetDirectories(app.Desktop).Single(path => !path.EndsWith("TalsaTix"));
-			return File.ReadAllText(Path.Combine(run, folder, name));
+			return File.ReadAllText(Path.Combine(Run(app), folder, name));
 		}
 
 		[Fact]
@@ -94,8 +99,7 @@ namespace MsgViewer.Tests
 				app.Type("EncodingPopUp Unicode");
 				Assert.Contains("  " + u + " | 3 | 2 | 2 | Complete", Split(app, "2", u));
 
-				string run = Directory.GetDirectories(app.Desktop).Single(path => !path.EndsWith("TalsaTix"));
-				string piece = Path.Combine(run, Path.GetFileName(Path.GetDirectoryName(u)), "u1.csv");
+				string piece = Path.Combine(Run(app), Path.GetFileName(Path.GetDirectoryName(u)), "u1.csv");
 				Assert.Equal("a,b\r\näh,öl\r\n", File.ReadAllText(piece, Encoding.Unicode));
 				Assert.Equal(new byte[] { 0xFF, 0xFE, (byte)'a', 0 }, File.ReadAllBytes(piece).Take(4).ToArray());
 			}
