@@ -192,9 +192,9 @@ namespace MsgViewer.Tests
 				app.Type("", "");
 				string window = app.Show();
 
-				// The stop lands in a file, which is then Aborted, or between two files.
+				// The stop lands before the first file, in a file, which is then Aborted, or between two files.
 				Assert.InRange(window.Split('\n').Count(line => line.EndsWith("| Aborted")), 0, 1);
-				Assert.InRange(window.Split('\n').Count(line => line.EndsWith("| Complete")), 1, 298);
+				Assert.InRange(window.Split('\n').Count(line => line.EndsWith("| Complete")), 0, 298);
 				Assert.DoesNotContain("| InProgress", window);
 				Assert.Contains("close button shown", window);
 			}
